@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class KeyShower : MonoBehaviour {
+
+	public bool ShowWhenUnlock;
+
+	public int MapIndex;
+
+	void Start () {
+
+		// ShowWhenUnlock picks the mode: true shows the object once the final level is unlocked,
+		// false shows it only while locked.
+		var Activee = ShowWhenUnlock ? Map.GetMap(MapIndex).IsUnlockedFinalLevel : !Map.GetMap(MapIndex).IsUnlockedFinalLevel;
+
+		gameObject.SetActive (Activee);
+
+	}
+}

@@ -68,6 +68,7 @@ public class PlayerGrowUp : MonoBehaviour
 
     private void OnstateChanged(StateCharacter NewState, StateCharacter OldState)
     {
+        NumberState = (int)NewState + 1;
         switch (NewState)
         {
             case StateCharacter.StateFirst:

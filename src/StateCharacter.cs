@@ -1,0 +1,5 @@
+public enum StateCharacter {
+	StateFirst,
+	StateSecond,
+	StateThird
+}

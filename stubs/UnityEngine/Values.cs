@@ -15,10 +15,6 @@ public struct Vector2 {
 
 	public static Vector2 zero => new(0, 0);
 	public static Vector2 one => new(1, 1);
-	public static Vector2 up => new(0, 1);
-	public static Vector2 down => new(0, -1);
-	public static Vector2 right => new(1, 0);
-	public static Vector2 left => new(-1, 0);
 
 	public float sqrMagnitude => x * x + y * y;
 	public float magnitude => MathF.Sqrt(sqrMagnitude);
@@ -39,12 +35,6 @@ public struct Vector2 {
 
 	public static float Distance (Vector2 a, Vector2 b) => (a - b).magnitude;
 	public static Vector2 Lerp (Vector2 a, Vector2 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
-
-	public static Vector2 MoveTowards (Vector2 current, Vector2 target, float maxDistanceDelta) {
-		var v = target - current;
-		float m = v.magnitude;
-		return m <= maxDistanceDelta || m == 0 ? target : current + v / m * maxDistanceDelta;
-	}
 }
 
 public struct Vector3 {
@@ -62,9 +52,6 @@ public struct Vector3 {
 	public static Vector3 zero => new(0, 0, 0);
 	public static Vector3 one => new(1, 1, 1);
 	public static Vector3 up => new(0, 1, 0);
-	public static Vector3 down => new(0, -1, 0);
-	public static Vector3 right => new(1, 0, 0);
-	public static Vector3 left => new(-1, 0, 0);
 
 	public float sqrMagnitude => x * x + y * y + z * z;
 	public float magnitude => MathF.Sqrt(sqrMagnitude);
@@ -122,8 +109,6 @@ public struct Color {
 
 	public static Color white => new(1, 1, 1);
 	public static Color gray => new(0.5f, 0.5f, 0.5f);
-	public static Color black => new(0, 0, 0);
-	public static Color clear => new(0, 0, 0, 0);
 
 	public static bool operator == (Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
 	public static bool operator != (Color x, Color y) => !(x == y);
@@ -168,11 +153,6 @@ public static class Mathf {
 	public static float Sign (float f) => f >= 0 ? 1 : -1;
 	public static float Clamp (float value, float min, float max) => value < min ? min : value > max ? max : value;
 	public static int Clamp (int value, int min, int max) => value < min ? min : value > max ? max : value;
-	public static float Min (float a, float b) => a < b ? a : b;
-	public static int Min (int a, int b) => a < b ? a : b;
-	public static float Max (float a, float b) => a > b ? a : b;
-	public static int Max (int a, int b) => a > b ? a : b;
-	public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 }
 
 public static class Random {

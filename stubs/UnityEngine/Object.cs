@@ -97,11 +97,6 @@ public sealed class GameObject : Object {
 		return default;
 	}
 
-	public Component GetComponent (Type type) {
-		foreach (var c in comps) if (type.IsInstanceOfType(c)) return c;
-		return null;
-	}
-
 	public T GetComponentInParent<T> () {
 		for (var t = tr; t is not null; t = t.up) {
 			var c = t.go.GetComponent<T>();
@@ -141,8 +136,6 @@ public class Component : Object {
 	public override string name { get => go.name; set => go.name = value; }
 
 	public T GetComponent<T> () => go.GetComponent<T>();
-
-	public Component GetComponent (Type type) => go.GetComponent(type);
 
 	public T GetComponentInParent<T> () => go.GetComponentInParent<T>();
 

@@ -71,6 +71,12 @@ public class LevelTests : Scene {
 		Engine.Run (0.2f);
 		Assert.False (pause.PopupObj.activeSelf);
 		Assert.Equal (1, Time.timeScale);
+		// A second Escape while the parts still slide in leaves them at their resting place.
+		Engine.PressKey (KeyCode.Escape);
+		Engine.Run (0.2f);
+		Engine.PressKey (KeyCode.Escape);
+		Engine.Run (0.6f);
+		Assert.Equal (0, pause.BtnPlay.transform.localPosition.x);
 		pause.OnClickedPaused ();
 		pause.OnClickedPlay ();
 		Engine.Run (0.6f);

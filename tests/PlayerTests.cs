@@ -47,7 +47,7 @@ public class PlayerTests : Scene {
 	}
 
 	static PoppableBox Box (GameObject item, bool breakable = false) {
-		var box = Block (0, 0, 0, 1, 1);
+		var box = Block (0, 0, 0, 1, 1, null, "ItemBox");
 		box.AddComponent<SpriteRenderer> ().sprite = new Sprite ();
 		var pop = Block (0, 0, -0.6f, 1, 0.4f, box.transform, "BoxTrigger").AddComponent<PoppableBox> ();
 		pop.ItemContainer = box;
@@ -103,14 +103,19 @@ public class PlayerTests : Scene {
 
 	[Fact]
 	public void ItemAnim () {
-		var box = Box (Prefab ("Item", typeof(BoxCollider2D), typeof(CorgiController), typeof(ItemAnim)));
+		// With its own body the item touches its container, and leaves it once above its top (0.5).
+		var mushroom = Prefab ("Item", typeof(BoxCollider2D), typeof(Rigidbody2D), typeof(CorgiController), typeof(ItemAnim));
+		var shape = mushroom.GetComponent<BoxCollider2D> ();
+		shape.size = new Vector2 (0.8f, 0.8f);
+		shape.isTrigger = true;
+		var box = Box (mushroom);
 		Touch (Player ());
 		var item = box.ItemContainer.transform.GetChild (1);
 		Frame ();
 		Assert.False (item.GetComponent<CorgiController> ().enabled);
-		Run (0.5f);
+		Run (1);
 		var y = item.position.y;
-		Assert.InRange (y, 0.05f, 0.2f);
+		Assert.InRange (y, 0.9f, 1);
 		Assert.True (item.GetComponent<CorgiController> ().enabled);
 		Run (1);
 		Assert.Equal (y, item.position.y);

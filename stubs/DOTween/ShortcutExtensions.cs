@@ -8,6 +8,11 @@ namespace DG.Tweening {
 
 	public static class ShortcutExtensions {
 
+		// Complete runs each tween to its end, OnComplete included, before it is dropped.
+		public static int DOKill (this Component target, bool complete = false) {
+			return DOTweenRunner.Kill(target, complete);
+		}
+
 		public static Tweener DOFade (this Image target, float endAlpha, float duration) {
 			return To(target, () => new V4(target.color.a), v => { Color c = target.color; c.a = v.X; target.color = c; }, new V4(endAlpha), duration);
 		}

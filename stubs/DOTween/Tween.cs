@@ -29,6 +29,12 @@ namespace DG.Tweening {
 			done = true;
 		}
 
+		void Open () {
+			if (started) return;
+			started = true;
+			Begin();
+		}
+
 		internal virtual void Begin () {
 		}
 
@@ -43,18 +49,23 @@ namespace DG.Tweening {
 			time += unscaled ? Time.unscaledDeltaTime : Time.deltaTime;
 			float p = time - delay;
 			if (p < 0) return true;
-			if (!started) {
-				started = true;
-				Begin();
+			Open();
+			if (duration <= 0 || loops >= 0 && p >= duration * loops) {
+				Complete();
+				return false;
 			}
-			bool end = duration <= 0 || loops >= 0 && p >= duration * loops;
-			int l = end ? Math.Max(loops, 1) - 1 : (int)(p / duration);
-			float f = end ? 1 : p / duration - l;
+			int l = (int)(p / duration);
+			float f = p / duration - l;
 			Apply(Curve(loopType == LoopType.Yoyo && l % 2 == 1 ? 1 - f : f));
-			if (!end) return true;
+			return true;
+		}
+
+		// Jumps to where the last loop ends and calls OnComplete.
+		internal void Complete () {
+			Open();
+			Apply(loopType == LoopType.Yoyo && (Math.Max(loops, 1) - 1) % 2 == 1 ? 0 : 1);
 			done = true;
 			if (onComplete != null) onComplete();
-			return false;
 		}
 
 		float Curve (float t) {
@@ -112,6 +123,18 @@ namespace DG.Tweening {
 				current = go.AddComponent<DOTweenRunner>();
 			}
 			current.tweens.Add(t);
+		}
+
+		internal static int Kill (UnityEngine.Object target, bool complete) {
+			int killed = 0;
+			if (current != null)
+				foreach (Tween t in current.tweens.ToArray())
+					if (!t.done && ReferenceEquals(t.target, target)) {
+						if (complete) t.Complete();
+						else t.Kill();
+						killed++;
+					}
+			return killed;
 		}
 
 		void Update () {

@@ -125,7 +125,8 @@ public static class Physics2D {
 		for (int i = 0; i < cs.Count; i++)
 			for (int j = i + 1; j < cs.Count; j++) {
 				Collider2D a = cs[i], b = cs[j];
-				if (Related(a.transform, b.transform) || ignored[a.go.layer, b.go.layer]) continue;
+				// A parent's and a child's colliders stay apart unless they hang under different bodies.
+				if (Related(a.transform, b.transform) && ReferenceEquals(a.go.GetComponentInParent<Rigidbody2D>(), b.go.GetComponentInParent<Rigidbody2D>()) || ignored[a.go.layer, b.go.layer]) continue;
 				Box(a, out var a0, out var a1);
 				Box(b, out var b0, out var b1);
 				if (!(a0.x < b1.x && b0.x < a1.x && a0.y < b1.y && b0.y < a1.y)) continue;

@@ -1,15 +1,13 @@
-// Stand-in for AdmobManager, the ad service, which is not rebuilt: it shows no ads and counts the calls.
+// Stand-in for AdmobManager, the ad service, which is not rebuilt: it shows no ads, and a reward video is loaded only by a test's own call.
 using System;
 
 public class AdmobManager {
 
 	public static AdmobManager Instance = new AdmobManager();
 
-	public int InterstitialCount;
 	bool rewardLoaded;
 
 	public void ShowInterstitial () {
-		InterstitialCount++;
 	}
 
 	public bool IsRewardLoaded () {

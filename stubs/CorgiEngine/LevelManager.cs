@@ -1,4 +1,5 @@
-// Stand-in for Corgi Engine: the level manager, which kills the player and respawns it at the last checkpoint.
+// Stand-in for Corgi Engine: the level manager, which hands a death to the game (GameController.SaveMe)
+// and respawns the player at the last checkpoint.
 using System.Linq;
 using UnityEngine;
 

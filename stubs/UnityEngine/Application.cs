@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+public enum KeyCode { Escape = 27 }
 
-public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+public enum RuntimePlatform { WindowsPlayer = 2, IPhonePlayer = 8, Android = 11 }
 
 public static class Application {
 
@@ -52,10 +52,6 @@ public static class PlayerPrefs {
 
 	public static void SetInt (string key, int value) => values[key] = value;
 
-	public static string GetString (string key, string defaultValue = "") => values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-
-	public static void SetString (string key, string value) => values[key] = value;
-
 	public static void DeleteAll () => values.Clear();
 }
 
@@ -63,8 +59,6 @@ public static class Time {
 
 	public static float deltaTime { get; internal set; }
 	public static float unscaledDeltaTime { get; internal set; }
-	public static float time => (float)Engine.time;
-	public static float unscaledTime => (float)Engine.utime;
 	public static float timeScale { get; set; } = 1;
 	public static float fixedDeltaTime { get; set; } = 0.02f;
 	public static int frameCount { get; internal set; }
@@ -78,8 +72,6 @@ public static class Input {
 }
 
 public static class Debug {
-
-	public static void Log (object message) => Console.WriteLine(message);
 
 	public static void LogError (object message, Object context = null) => Console.Error.WriteLine(message);
 }

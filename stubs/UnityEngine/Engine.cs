@@ -9,7 +9,7 @@ namespace UnityEngine;
 public static class Engine {
 
 	internal static readonly List<GameObject> all = new();
-	internal static double time, utime;
+	internal static double time;
 	static List<MonoBehaviour> starts = new();
 	static readonly List<Coroutine> routines = new();
 	static readonly List<Call> calls = new();
@@ -34,7 +34,6 @@ public static class Engine {
 		Time.frameCount++;
 		Time.unscaledDeltaTime = dt;
 		Time.deltaTime = scaled;
-		utime += dt;
 		time += scaled;
 		Input.down = Input.next;
 		Input.next = new();

@@ -4,12 +4,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public enum ForceMode2D { Force, Impulse }
+public enum ForceMode2D { Force }
 
 public class Collider2D : Behaviour {
 
 	public bool isTrigger;
-	public Vector2 offset;
 
 	internal virtual Vector2 Size => Vector2.zero;
 }
@@ -24,10 +23,9 @@ public class BoxCollider2D : Collider2D {
 public class Rigidbody2D : Component {
 
 	public Vector2 velocity;
-	public float mass = 1;
 
 	public void AddForce (Vector2 force, ForceMode2D mode = ForceMode2D.Force) {
-		velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1);
+		velocity += force * Time.fixedDeltaTime;
 	}
 }
 
@@ -36,26 +34,19 @@ public class Collision2D {
 	public Collider2D collider;
 
 	public GameObject gameObject => collider.gameObject;
-
-	public Transform transform => collider.transform;
 }
 
 public struct RaycastHit2D {
 
 	public Collider2D collider;
-	public Vector2 point;
 	public float distance;
-
-	public Transform transform => collider ? collider.transform : null;
 
 	public static implicit operator bool (RaycastHit2D hit) => hit.collider;
 }
 
 public struct LayerMask {
 
-	public static int NameToLayer (string layerName) => layerName switch {
-		"Default" => 0, "TransparentFX" => 1, "Ignore Raycast" => 2, "Water" => 4, "UI" => 5, "DragonFire" => 14, _ => -1
-	};
+	public static int NameToLayer (string layerName) => layerName == "DragonFire" ? 14 : -1;
 }
 
 public static class Physics2D {
@@ -77,7 +68,7 @@ public static class Physics2D {
 			Box(c, out var lo, out var hi);
 			float t0 = 0, t1 = hit.collider is null ? distance : hit.distance;
 			if (Slab(origin.x, d.x, lo.x, hi.x, ref t0, ref t1) && Slab(origin.y, d.y, lo.y, hi.y, ref t0, ref t1))
-				hit = new RaycastHit2D { collider = c, point = origin + d * t0, distance = t0 };
+				hit = new RaycastHit2D { collider = c, distance = t0 };
 		}
 		return hit;
 	}
@@ -105,7 +96,7 @@ public static class Physics2D {
 	static void Box (Collider2D c, out Vector2 min, out Vector2 max) {
 		var s = c.transform.localScale;
 		var half = new Vector2(c.Size.x * Math.Abs(s.x), c.Size.y * Math.Abs(s.y)) / 2;
-		var center = (Vector2)c.transform.position + c.offset;
+		var center = (Vector2)c.transform.position;
 		min = center - half;
 		max = center + half;
 	}

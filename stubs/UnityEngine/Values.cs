@@ -89,10 +89,6 @@ public struct Quaternion {
 
 	public Vector3 eulerAngles { get => angles; set => angles = value; }
 
-	public static Quaternion identity => default;
-
-	public static Quaternion Euler (float x, float y, float z) => new() { angles = new Vector3(x, y, z) };
-
 	public static Quaternion Euler (Vector3 euler) => new() { angles = euler };
 }
 
@@ -149,7 +145,6 @@ public struct Rect {
 public static class Mathf {
 
 	public static float Abs (float f) => Math.Abs(f);
-	public static int Abs (int value) => Math.Abs(value);
 	public static float Sign (float f) => f >= 0 ? 1 : -1;
 	public static float Clamp (float value, float min, float max) => value < min ? min : value > max ? max : value;
 	public static int Clamp (int value, int min, int max) => value < min ? min : value > max ? max : value;

@@ -9,8 +9,8 @@ namespace DG.Tweening {
 	public static class ShortcutExtensions {
 
 		// Complete runs each tween to its end, OnComplete included, before it is dropped.
-		public static int DOKill (this Component target, bool complete = false) {
-			return DOTweenRunner.Kill(target, complete);
+		public static void DOKill (this Component target, bool complete = false) {
+			DOTweenRunner.Kill(target, complete);
 		}
 
 		public static Tweener DOFade (this Image target, float endAlpha, float duration) {

@@ -125,16 +125,13 @@ namespace DG.Tweening {
 			current.tweens.Add(t);
 		}
 
-		internal static int Kill (UnityEngine.Object target, bool complete) {
-			int killed = 0;
-			if (current != null)
-				foreach (Tween t in current.tweens.ToArray())
-					if (!t.done && ReferenceEquals(t.target, target)) {
-						if (complete) t.Complete();
-						else t.Kill();
-						killed++;
-					}
-			return killed;
+		internal static void Kill (UnityEngine.Object target, bool complete) {
+			if (current == null) return;
+			foreach (Tween t in current.tweens.ToArray())
+				if (!t.done && ReferenceEquals(t.target, target)) {
+					if (complete) t.Complete();
+					else t.Kill();
+				}
 		}
 
 		void Update () {

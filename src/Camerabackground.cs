@@ -26,9 +26,8 @@ public class CameraBackground : MonoBehaviour
 		// we move the background along
 		if (FollowCamera)
 		{
-			// In the editor, including Play mode there, this stops following when edit-mode
-			// following is off.
-			if (!FollowCameraEditMode && Application.isEditor) { return; }
+			// Outside Play mode, in the editor, this stops following when edit-mode following is off.
+			if (!FollowCameraEditMode && !Application.isPlaying) { return; }
 			transform.position = new Vector3 (_cameraController.transform.position.x, transform.position.y, transform.position.z);	
 		}        
 	} // update

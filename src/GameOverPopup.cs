@@ -79,8 +79,8 @@ public class GameOverPopup : MonoBehaviour {
 		UguiUtil.moveOutGUI (Title, 500, 0, 0.5f);
 		UguiUtil.moveOutGUI (HeartsBar, -500, 0, 0.5f);
 		UguiUtil.moveOutGUI (ReplayBtn, 200, 0, 0.5f);
-		UguiUtil.moveInGUI (BtnMap, 0, -200, 1f);
-		UguiUtil.moveInGUI (CrossAdObj, -200, 0, 0.5f);
+		UguiUtil.moveOutGUI (BtnMap, 0, -200, 1f);
+		UguiUtil.moveOutGUI (CrossAdObj, -200, 0, 0.5f);
 
 	}
 

@@ -80,6 +80,11 @@ public class PathFollowFlip : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        // With no Path, Start reports it.
+        if (Path == null)
+        {
+            return;
+        }
         InitState();
     }
 

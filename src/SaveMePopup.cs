@@ -109,7 +109,8 @@ public class SaveMePopup : MonoBehaviour
 
 	public void OnClickedContinueVideo ()
 	{		
-		if(AdmobManager.Instance.IsRewardLoaded()){
+		// No countdown runs once Dismiss has begun, so a tap during its fade does nothing.
+		if(CountDownTimer != null && AdmobManager.Instance.IsRewardLoaded()){
 			// Stops the countdown while the ad plays so it cannot end the run meanwhile.
 			CountDownTimer.Dispose();
 			
@@ -135,7 +136,7 @@ public class SaveMePopup : MonoBehaviour
 
 	public void OnClickedContinueCoin ()
 	{
-		if (GameData.Instance.Coins >= SaveMePrice) {
+		if (CountDownTimer != null && GameData.Instance.Coins >= SaveMePrice) {
 			// Coins are taken before dismissing, and the check above keeps the balance from going
 			// below zero.
 			GameData.Instance.Coins -= SaveMePrice;

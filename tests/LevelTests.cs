@@ -187,8 +187,12 @@ public class LevelTests : Scene {
 			if (skip) {
 				save.OnClickedSkip ();
 			}
-			Engine.Run (skip ? 0.6f : 5.6f);
+			Engine.Run (skip ? 0.2f : 5.2f);
+			// A coin tap while the popup fades out is too late to pay.
+			save.OnClickedContinueCoin ();
+			Engine.Run (0.6f);
 			Assert.Equal (GameState.GameOver, State);
+			Assert.Equal (100, GameData.Instance.Coins);
 			Assert.Equal ("GameOver", MasterAudio.PlayedSounds[^1]);
 		}
 	}

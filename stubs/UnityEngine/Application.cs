@@ -22,7 +22,8 @@ public static class Application {
 
 	public static string identifier => "com.example.game";
 
-	public static bool isEditor => false;
+	// The host always plays: there is no edit mode here.
+	public static bool isPlaying => true;
 
 	public static void OpenURL (string url) => OpenedURL = url;
 

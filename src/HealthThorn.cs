@@ -23,7 +23,7 @@ public class HealthThorn : MonoBehaviour
 	public virtual void FixedUpdate()
     {
         _velocity = (_lastPosition - (Vector2)transform.position) / Time.deltaTime;
-        _lastPosition = (Vector2)transform.position;
+        _lastPosition = transform.position;
     }
     void OnTriggerEnter2D(Collider2D other)
 	{
@@ -50,13 +50,13 @@ public class HealthThorn : MonoBehaviour
 
         if (!characterBehavior.BehaviorState.IsImmortal)
         {
-            var _VelocityCoi = characterBehavior.GetComponent<CorgiController>();
+            var _CorgiController = characterBehavior.GetComponent<CorgiController>();
 
-            Vector2 bumpVelocity = _VelocityCoi.Speed + _velocity;
+            Vector2 bumpVelocity = _CorgiController.Speed + _velocity;
 
             // Knockback opposes the combined speed. x is 5×|x| clamped to 10..20 and y is 2×|y|
             // clamped to 2..5, so an x speed of 3 gives 15.
-            _VelocityCoi.SetForce(new Vector2(-1f * Mathf.Sign(bumpVelocity.x) * Mathf.Clamp(Mathf.Abs(bumpVelocity.x) * 5f, 10f, 20f),
+            _CorgiController.SetForce(new Vector2(-1f * Mathf.Sign(bumpVelocity.x) * Mathf.Clamp(Mathf.Abs(bumpVelocity.x) * 5f, 10f, 20f),
                                                             -1f * Mathf.Sign(bumpVelocity.y) * Mathf.Clamp(Mathf.Abs(bumpVelocity.y) * 2, 2f, 5f)));
 
             characterBehavior.TakeDamage(DamageToGive, gameObject);

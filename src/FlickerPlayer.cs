@@ -49,7 +49,7 @@ public class FlickerPlayer : MonoBehaviour
 		// timeScale is 0.
 		if(FlickTweener == null || !FlickTweener.IsPlaying()) //ne lance pas la tween si elle est deja en cours
         {
-			this.FlickTweener = _SpriteRenderer.material.DOColor((Color)EndColor, 0.1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetUpdate(true).Play<DG.Tweening.Tweener>();
+			this.FlickTweener = _SpriteRenderer.material.DOColor(EndColor, 0.1f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo).SetUpdate(true).Play<DG.Tweening.Tweener>();
         }
 		// Si on reprend un bonus "flickering" pendant un effet déja en cours
         if (FlickingTimer != null) FlickingTimer.Dispose();

@@ -114,7 +114,7 @@ public class PoppableBox : MonoBehaviour
 	}
 	private void CreatePrefabs(GameObject ObjectPrefab)
 	{
-		GameObject _PrefabObject = Instantiate(ObjectPrefab) as GameObject;
+		GameObject _PrefabObject = Instantiate(ObjectPrefab);
 		// Passing false keeps the prefab's local transform, so items spawn relative to the
 		// container.
 		_PrefabObject.transform.SetParent(ItemContainer.transform, false);

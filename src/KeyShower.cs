@@ -10,9 +10,7 @@ public class KeyShower : MonoBehaviour {
 
 		// ShowWhenUnlock picks the mode: true shows the object once the final level is unlocked,
 		// false shows it only while locked.
-		var Activee = ShowWhenUnlock ? Map.GetMap(MapIndex).IsUnlockedFinalLevel : !Map.GetMap(MapIndex).IsUnlockedFinalLevel;
-
-		gameObject.SetActive (Activee);
+		gameObject.SetActive (ShowWhenUnlock ? Map.GetMap(MapIndex).IsUnlockedFinalLevel : !Map.GetMap(MapIndex).IsUnlockedFinalLevel);
 
 	}
 }

@@ -92,7 +92,7 @@ public class CompleteLevelPopup : MonoBehaviour {
 
 		// When IsOverAllMap is true and the current level index is 10, this returns to the Levels
 		// scene instead of advancing.
-		if (Map.IsOverAllMap () && Map.CurrentMap.CurrentLevelIndex == 10) {
+		if (Map.IsOverAllMap () && Map.CurrentMap.CurrentLevelIndex == Map.LevelCount) {
 
 			Application.LoadLevel("Levels");
 

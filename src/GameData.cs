@@ -11,7 +11,7 @@ public class GameData {
 	public delegate void OnLifesChanged (int lifes);
 	public event OnLifesChanged OnLifesChangedEvent;
 
-	const int LifePrice = 100;
+	public const int LifePrice = 100;
 
 	static GameData _instance;
 

@@ -31,7 +31,7 @@ public class GetLifesPopup : MonoBehaviour {
 		
 		GameData.Instance.AddLifeByCoin ();
 		// Buying needs at least 100 coins, so the button is checked again after each purchase.
-		BtnCoins.interactable = (GameData.Instance.Coins >= 100);
+		BtnCoins.interactable = (GameData.Instance.Coins >= GameData.LifePrice);
 
 	}
 
@@ -65,7 +65,7 @@ public class GetLifesPopup : MonoBehaviour {
 		Popup.transform.localScale = Vector3.zero;
 		Popup.transform.DOScale (1f, 1f).SetEase(Ease.OutElastic).SetUpdate (true);
 
-		BtnCoins.interactable = (GameData.Instance.Coins >= 100);
+		BtnCoins.interactable = (GameData.Instance.Coins >= GameData.LifePrice);
 
 		BtnVideo.interactable = AdmobManager.Instance.IsRewardLoaded ();
 

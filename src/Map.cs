@@ -6,7 +6,7 @@ using UnityEngine;
 public class Map {
 
 	const int MapCount = 4;
-	const int LevelCount = 10;
+	public const int LevelCount = 10;
 
 	public static int CurrentMapIndex {
 		get { return PlayerPrefs.GetInt ("CurrentMapIndex", 1); }

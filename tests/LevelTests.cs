@@ -133,7 +133,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void Rules () {
+	public void FinishPaysOnceAndLivesNeedCoins () {
 		Finish ();
 		Time.timeScale = 1;
 		Go (0);

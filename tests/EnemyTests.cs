@@ -1,15 +1,8 @@
-using System;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 public class EnemyTests : Scene {
-
-	static T Obj<T> (float x, float y = 0, Action<T> setup = null, string name = null) where T : Component => Make<T> (c => {
-		c.transform.position = new Vector3 (x, y);
-		c.gameObject.AddComponent<BoxCollider2D> ().isTrigger = true;
-		setup?.Invoke (c);
-	}, name);
 
 	static CharacterBehavior Player (bool immortal = false, string tag = "Player") => Obj<CharacterBehavior> (0, 0, p => {
 		p.tag = tag;

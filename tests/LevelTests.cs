@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using DarkTonic.MasterAudio;
@@ -8,16 +7,8 @@ using Xunit;
 
 public class LevelTests : Scene {
 
-	static T Box<T> (float x, Action<T> setup = null) where T : Component {
-		return Make<T> (c => {
-			c.transform.position = new Vector3 (x, 0, 0);
-			c.gameObject.AddComponent<BoxCollider2D> ().isTrigger = true;
-			setup?.Invoke (c);
-		});
-	}
-
 	static CharacterBehavior Player () {
-		return Box<CharacterBehavior> (-5, p => p.tag = "Player");
+		return Obj<CharacterBehavior> (-5, 0, p => p.tag = "Player");
 	}
 
 	static GameState State => GameController.Instance.State;
@@ -40,8 +31,8 @@ public class LevelTests : Scene {
 		save = Make<SaveMePopup> ();
 		over = Make<GameOverPopup> ();
 		Make<GameView> ();
-		Box<CheckPoint> (5);
-		Box<GiveDamageToPlayer> (10);
+		Obj<CheckPoint> (5);
+		Obj<GiveDamageToPlayer> (10);
 		Player ();
 		Engine.Frame ();
 	}
@@ -97,7 +88,7 @@ public class LevelTests : Scene {
 		Application.LoadLevel (Map.GetSelectedSceneLevelName ());
 		Make<LoadingPopup> ();
 		var popup = Make<CompleteLevelPopup> (p => p.TimeAnim = 0.5f);
-		Box<MyFinishLevel> (5);
+		Obj<MyFinishLevel> (5);
 		Player ();
 		Engine.Frame ();
 		GameManager.Instance.Points = 42;
@@ -293,7 +284,7 @@ public class LevelTests : Scene {
 		PopUpFinishGame Reach () {
 			Application.LoadLevel ("FinalLevel");
 			var popup = Make<PopUpFinishGame> (p => p.PopUpFinish.SetActive (false));
-			Box<PrincessDetect> (5);
+			Obj<PrincessDetect> (5);
 			Player ();
 			Engine.Frame ();
 			Go (5);

@@ -54,4 +54,11 @@ public abstract class Scene : IDisposable {
 		obj.SetActive (true);
 		return component;
 	}
+
+	// As Make, at (x, y), with a trigger box.
+	protected static T Obj<T> (float x, float y = 0, Action<T> setup = null, string name = null) where T : Component => Make<T> (c => {
+		c.transform.position = new Vector3 (x, y);
+		c.gameObject.AddComponent<BoxCollider2D> ().isTrigger = true;
+		setup?.Invoke (c);
+	}, name);
 }
